@@ -56,9 +56,10 @@ namespace Tests
             }
         }
 
+        // Mono reads a double-quoted argument as a shell does: a backslash is doubled to stay one
         public static string RunZenteRo(string workDir, params string[] args)
         {
-            return Process("mono", "\"" + Path.Combine(Bin, "ZenteRo.exe") + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")), workDir,
+            return Process("mono", "\"" + Path.Combine(Bin, "ZenteRo.exe") + "\" " + string.Join(" ", args.Select(a => "\"" + a.Replace("\\", "\\\\") + "\"")), workDir,
                 new Dictionary<string, string> { { "MONO_IOMAP", "all" } });
         }
 

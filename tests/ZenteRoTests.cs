@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Tests.Run;
@@ -22,7 +23,9 @@ namespace Tests
         public void ConvertsPrivoTosSurveyToHtmlAndRegroupsTheText()
         {
             string dir = TempDir();
-            File.WriteAllText(Path.Combine(dir, "survey.txt"), SampleSurvey.Value);
+            // an IP configuration section of many adapters, longer than 250 lines
+            string ipconfig = string.Concat(Enumerable.Range(1, 250).Select(i => "\nEthernet adapter vEthernet " + i + ":"));
+            File.WriteAllText(Path.Combine(dir, "survey.txt"), SampleSurvey.Value + ipconfig);
 
             string output = RunZenteRo(dir, "survey.txt", "survey.html");
 
@@ -30,7 +33,7 @@ namespace Tests
             string html = File.ReadAllText(Path.Combine(dir, "survey.html"));
             InOrder(html, "<p style=\"background-color:#e6f1ff ; padding-left:20px\">", "Team&nbspName", "Team1",
                 "[Ethernet 1]", "[Ethernet 2]", "UnTeamed NICs", "[Ethernet 4]", "[Ethernet 5]", "[Ethernet 3]",
-                "IP Config Output", "Windows IP Configuration", "</html>");
+                "IP Config Output", "Windows IP Configuration", "vEthernet&nbsp250:", "</html>");
             Assert.Single(Regex.Matches(html, "<mark>"));
             Assert.Contains("<mark>17</mark>", html);
             Assert.Contains("Key:<span>", html);
@@ -42,7 +45,13 @@ namespace Tests
             string text = File.ReadAllText(Path.Combine(dir, "survey.txt"));
             InOrder(text, "Operating System:", "Teaming Summary", "Team Name", "[Ethernet 1] Intel", "[Ethernet 2] QLogic",
                 "[Ethernet 1]   Intel", "[Ethernet 2]   QLogic", "UnTeamed NICs", "[Ethernet 4]   ", "[Ethernet 5]   ", "[Ethernet 3]   ",
-                "IP Config Output", "Windows IP Configuration");
+                "IP Config Output", "Windows IP Configuration", "vEthernet 250:");
+
+            // a survey on a share is converted, and its text is left as it is
+            File.WriteAllText(Path.Combine(dir, "share.txt"), SampleSurvey.Value);
+            RunZenteRo(dir, "\\" + dir.Replace('/', '\\') + "\\share.txt", "share.html");
+            Assert.Contains("IP Config Output", File.ReadAllText(Path.Combine(dir, "share.html")));
+            Assert.Equal(SampleSurvey.Value, File.ReadAllText(Path.Combine(dir, "share.txt")));
             Directory.Delete(dir, true);
         }
 

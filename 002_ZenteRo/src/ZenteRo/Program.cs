@@ -336,6 +336,8 @@ namespace ZenteRo
 
 
             while (!inarray[index].Contains(winIP)) index++;
+            Array.Resize(ref winipOutput, inarray.Length - index + 6);
+            Array.Resize(ref WinipPageText, inarray.Length - index);
             WinipPageText[verboseWinPageTextIndex++] = inarray[index];
             
             winipOutput[winipOutputIndex++] = mainStart + "\n";
@@ -380,22 +382,25 @@ namespace ZenteRo
             Array.Resize(ref nicSort, nicArrayIndex);
             Array.Sort(nicSort, nicIndex);
 
-            if (masterTeamList.Count > 0)
-                File.AppendAllText(inTextFile, "----------------------------- Teaming Summary -----------------------------\r\n\r\n");
-
-            foreach (var team in masterTeamList)
+            if (!textWrite)
             {
-                File.AppendAllText(inTextFile, team.teamName + "\r\n");
-                foreach (var member in team.teamMembers)
+                if (masterTeamList.Count > 0)
+                    File.AppendAllText(inTextFile, "----------------------------- Teaming Summary -----------------------------\r\n\r\n");
+
+                foreach (var team in masterTeamList)
                 {
-                    File.AppendAllText(inTextFile, member + "\r\n");
+                    File.AppendAllText(inTextFile, team.teamName + "\r\n");
+                    foreach (var member in team.teamMembers)
+                    {
+                        File.AppendAllText(inTextFile, member + "\r\n");
+                    }
+                    File.AppendAllText(inTextFile, "\r\n");
+
                 }
-                File.AppendAllText(inTextFile, "\r\n");
 
+                if (masterTeamList.Count > 0)
+                    File.AppendAllText(inTextFile, "---------------------------------------------------------------------------\r\n");
             }
-
-            if (masterTeamList.Count > 0)
-                File.AppendAllText(inTextFile, "---------------------------------------------------------------------------\r\n");
 
             foreach (var team in masterTeamList)
             {
@@ -411,15 +416,18 @@ namespace ZenteRo
                 File.AppendAllText(outfileHTML, team.teamStatusHTML + htmlBreak + "\r\n");
                 File.AppendAllText(outfileHTML, pEnd + "\r\n");
 
-                File.AppendAllText(inTextFile, "\r\n" + team.teamName + "\r\n");
-                File.AppendAllText(inTextFile, team.teamIPAddress + "\r\n");
-                File.AppendAllText(inTextFile, team.teamMode + "\r\n");
-                File.AppendAllText(inTextFile, team.teamLoadBalaneMode + "\r\n");
-                if (!team.teamLacpTimer.Contains("99"))
+                if (!textWrite)
                 {
-                    File.AppendAllText(inTextFile, team.teamLacpTimer + "\r\n");
+                    File.AppendAllText(inTextFile, "\r\n" + team.teamName + "\r\n");
+                    File.AppendAllText(inTextFile, team.teamIPAddress + "\r\n");
+                    File.AppendAllText(inTextFile, team.teamMode + "\r\n");
+                    File.AppendAllText(inTextFile, team.teamLoadBalaneMode + "\r\n");
+                    if (!team.teamLacpTimer.Contains("99"))
+                    {
+                        File.AppendAllText(inTextFile, team.teamLacpTimer + "\r\n");
+                    }
+                    File.AppendAllText(inTextFile, team.teamStatus + "\r\n" + "\r\n");
                 }
-                File.AppendAllText(inTextFile, team.teamStatus + "\r\n" + "\r\n");
 
                 foreach (string member in team.teamMembers)
                 {
@@ -469,7 +477,8 @@ namespace ZenteRo
                 {
                     bannerUntem = false;
                     File.AppendAllText(outfileHTML, htmlBreak + "-------------------------------- UnTeamed NICs --------------------------------" + htmlBreak);
-                    File.AppendAllText(inTextFile, "\r\n-------------------------------- UnTeamed NICs --------------------------------\r\n\r\n");
+                    if (!textWrite)
+                        File.AppendAllText(inTextFile, "\r\n-------------------------------- UnTeamed NICs --------------------------------\r\n\r\n");
                 }
                 while (NICArrayHTML[nicIndex[i]][j] != null)
                 {                    
@@ -490,7 +499,8 @@ namespace ZenteRo
 
             }
             File.AppendAllText(outfileHTML, "-------------------------------- IP Config Output --------------------------------");
-            File.AppendAllText(inTextFile, "\r\n-------------------------------- IP Config Output --------------------------------\r\n\r\n");
+            if (!textWrite)
+                File.AppendAllText(inTextFile, "\r\n-------------------------------- IP Config Output --------------------------------\r\n\r\n");
 
             for (int i = 0; i < winipOutputIndex; i++)
             {
