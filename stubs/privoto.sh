@@ -3,7 +3,7 @@
 # named by STANDIN_HOST (default: stubs/host), with Mono's registry and Windows path mapping.
 # Usage: stubs/privoto.sh > survey.txt
 stubs=$(cd "$(dirname "$0")" && pwd)
-exe=${PRIVOTO_EXE:-$(ls -t "$stubs"/../001_PrivoTo/bin/*/net48/PrivoTo.exe 2>/dev/null | head -n 1)}
+exe=${PRIVOTO_EXE:-$(ls -t "$stubs"/../PrivoTo/bin/*/net48/PrivoTo.exe 2>/dev/null | head -n 1)}
 [ -f "$exe" ] || { echo "PrivoTo.exe is not built: run dotnet build" >&2; exit 1; }
 export STANDIN_HOST=$(cd "${STANDIN_HOST:-$stubs/host}" && pwd)
 export MONO_IOMAP=all
