@@ -172,7 +172,7 @@ namespace NDIS
 
                     foreach (PSObject outputItem in PSOutput)
                     {
-                        return ((object)outputItem.Members["FirmwareVersion"].Value).ToString();
+                        return outputItem.Members["FirmwareVersion"].Value.ToString();
                     }
                 }
                 catch (Exception)

@@ -3,12 +3,9 @@ namespace QuadaZo
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
-    using System.ComponentModel;
     using System.Diagnostics;
     using System.Linq;
     using System.Management.Automation;
-    using System.Management.Automation.Runspaces;
-    using System.Threading;
     using Microsoft.Win32;
 
     partial class Program
@@ -88,15 +85,11 @@ namespace QuadaZo
         }
         //**********************************************************
         //**********************************************************
-        private static void GetMellanoxFirmware (string Arguments)
+        private static void GetMellanoxFirmware (string cmdlet)
         {
-            List<string> retval = new List<string>();
-
-            string retStr = string.Empty;
-
             using (PowerShell ps = PowerShell.Create())
             {
-                ps.AddCommand(Arguments);
+                ps.AddCommand(cmdlet);
 
                 // execute the script
                 try
@@ -107,7 +100,7 @@ namespace QuadaZo
                     {
                         if (outputItem != null)
                         {
-                            paramName = string.Format(fmtString40, "FirmwareVersion", ((object)outputItem.Members["VersionString"].Value).ToString());
+                            paramName = string.Format(fmtString40, "FirmwareVersion", outputItem.Members["VersionString"].Value.ToString());
                             Console.WriteLine(paramName);
                         }
                     }
@@ -222,8 +215,7 @@ namespace QuadaZo
                  *                          1 - Down
                  *                          2 - Degraded
                  */
-                
-                paramName = string.Format(fmtString40, "Status", team.status);
+
                 string teamStatus = team.status.ToString();
                 switch (teamStatus)
                 {
@@ -258,10 +250,7 @@ namespace QuadaZo
                 }
                 else
                 {
-
-                    paramName = string.Format(fmtString40, "LacpTimer", team.LacpTimer);
-
-                    string lacpTimer = team.LacpTimer.ToString();
+                    string lacpTimer = team.LacpTimer;
                     switch (lacpTimer)
                     {
                         case "0" :
@@ -311,9 +300,9 @@ namespace QuadaZo
                     {
                         try
                         {
-                            team.teamingMode = ((object)outputItem.Members["TeamingMode"].Value).ToString();
-                            team.loadBalancingAlgorithm = ((object)outputItem.Members["LoadBalancingAlgorithm"].Value).ToString();
-                            team.status = ((object)outputItem.Members["Status"].Value).ToString();
+                            team.teamingMode = outputItem.Members["TeamingMode"].Value.ToString();
+                            team.loadBalancingAlgorithm = outputItem.Members["LoadBalancingAlgorithm"].Value.ToString();
+                            team.status = outputItem.Members["Status"].Value.ToString();
                         }
                         catch (Exception)
                         {
@@ -324,7 +313,7 @@ namespace QuadaZo
 
                         try
                         {
-                            team.LacpTimer = ((object)outputItem.Members["LacpTimer"].Value).ToString();
+                            team.LacpTimer = outputItem.Members["LacpTimer"].Value.ToString();
                         }
                         catch (NullReferenceException)
                         {
@@ -343,7 +332,7 @@ namespace QuadaZo
                     {
                         try
                         {
-                            team.ipAddress = ((object)outputItem.Members["IPAddress"].Value).ToString();
+                            team.ipAddress = outputItem.Members["IPAddress"].Value.ToString();
                         }
                         catch (Exception)
                         {
@@ -367,9 +356,9 @@ namespace QuadaZo
                 {
                     if (outputItem != null)
                     {
-                        string teamName = ((object)outputItem.Members["Team"].Value).ToString();
+                        string teamName = outputItem.Members["Team"].Value.ToString();
 
-                        TeamInstance foundTeam = masterList.Cast<TeamInstance>().Where(team => team.teamName == teamName).FirstOrDefault();
+                        TeamInstance foundTeam = masterList.FirstOrDefault(team => team.teamName == teamName);
 
                         if (foundTeam == null)
                         {
@@ -378,13 +367,13 @@ namespace QuadaZo
                             newTeam.teamName = teamName;
                             masterList.Add(newTeam);
 
-                            newTeam.memberNICs.Add(((object)outputItem.Members["Name"].Value).ToString());
-                            newTeam.memberDescriptions.Add("[" + ((object)outputItem.Members["Name"].Value).ToString() + "] " + ((object)outputItem.Members["InterfaceDescription"].Value).ToString());
+                            newTeam.memberNICs.Add(outputItem.Members["Name"].Value.ToString());
+                            newTeam.memberDescriptions.Add("[" + outputItem.Members["Name"].Value.ToString() + "] " + outputItem.Members["InterfaceDescription"].Value.ToString());
                         }
                         else
                         {
-                            foundTeam.memberNICs.Add(((object)outputItem.Members["Name"].Value).ToString());
-                            foundTeam.memberDescriptions.Add("[" + ((object)outputItem.Members["Name"].Value).ToString() + "] " + ((object)outputItem.Members["InterfaceDescription"].Value).ToString());
+                            foundTeam.memberNICs.Add(outputItem.Members["Name"].Value.ToString());
+                            foundTeam.memberDescriptions.Add("[" + outputItem.Members["Name"].Value.ToString() + "] " + outputItem.Members["InterfaceDescription"].Value.ToString());
                         }
 
                     }
@@ -394,16 +383,14 @@ namespace QuadaZo
 
         //*********************************************************
         //*********************************************************
-        private static List<string> GetInterfaces(string Arguments, string Parameters)
+        private static List<string> GetInterfaces(string cmdlet, string parameter)
         {
             List<string> retval = new List<string>();
 
-            string retStr = string.Empty;
-
             using (PowerShell ps = PowerShell.Create())
             {
-                ps.AddCommand(Arguments);
-                ps.AddParameter(Parameters);
+                ps.AddCommand(cmdlet);
+                ps.AddParameter(parameter);
 
                 // execute the script
                 Collection<PSObject> PSOutput = ps.Invoke();
@@ -412,7 +399,7 @@ namespace QuadaZo
                 {
                     if (outputItem != null)
                     {
-                        retval.Add(((object)outputItem.Members["Name"].Value).ToString());
+                        retval.Add(outputItem.Members["Name"].Value.ToString());
                     }
                 }
             }
@@ -482,7 +469,7 @@ namespace QuadaZo
                 {
                     retval = outputItem.ToString();
 
-                    string numVFs = ((object)outputItem.Members["NumVFs"].Value).ToString();
+                    string numVFs = outputItem.Members["NumVFs"].Value.ToString();
 
                 }
             }
@@ -528,9 +515,7 @@ namespace QuadaZo
         }
         static void Main (string[] args)
         {
-            List<string> bindings = new List<string>();
             RegistryKey localMachine = Registry.LocalMachine;
-            string[] subkeyNames = localMachine.GetSubKeyNames();
             int pos = 0;
 
             // Do startup time stuff...
@@ -540,22 +525,17 @@ namespace QuadaZo
             Console.WriteLine("");
 
             DateTime start = DateTime.Now;
-            string date;
 
-            date = start.ToString("F");
-            Console.WriteLine(date);
+            Console.WriteLine(start.ToString("F"));
             Console.WriteLine("");
             Console.WriteLine("");
 
-            DateTime finish = System.DateTime.Now;
-            TimeSpan delta = finish - start;
             string osInfoPath = @"SOFTWARE\Wow6432Node\Microsoft\Windows NT\CurrentVersion";
-            RegistryKey hklmSubKey = Registry.LocalMachine;
-            RegistryKey osInfoKey = hklmSubKey.OpenSubKey(osInfoPath);
+            RegistryKey osInfoKey = localMachine.OpenSubKey(osInfoPath);
 
             string osVersion = (string)osInfoKey.GetValue("ProductName");
 
-            paramName = string.Format(fmtString40, "Operating System:", osInfoKey.GetValue("ProductName"));
+            paramName = string.Format(fmtString40, "Operating System:", osVersion);
             Console.WriteLine(paramName);
             Console.WriteLine("");
 
@@ -615,27 +595,24 @@ namespace QuadaZo
                 List<string> interfaceList = GetInterfaces("Get-NetAdapter", "-Physical");
 
                 int i = 0;
-                int j = 0;
-                string[] interfaceGUID = new String[64];
+                string[] interfaceNames = new String[64];
                 string[] instanceIDs = new String[64];
 
                 char[] delimiterChars = { '\n' };
 
                 foreach (string nic in interfaceList)
                 {
-                    interfaceGUID[j] = nic;
+                    interfaceNames[i] = nic;
                     string instanceID = GetInstanceID(nic);
                     pos = instanceID.IndexOf(":");
-                    instanceIDs[j] = instanceID.Substring(pos + 1).Trim();
+                    instanceIDs[i] = instanceID.Substring(pos + 1).Trim();
 
-                    j++;
                     i++;
                 }
 
                 // GUID for Network CLASS
                 RegistryKey localMachineClassNetwork = localMachine.OpenSubKey(@"System\CurrentControlSet\Control\Class\{4D36E972-E325-11CE-BFC1-08002bE10318}");
-                string[] classNetworkKeys;
-                classNetworkKeys = localMachineClassNetwork.GetSubKeyNames();
+                string[] classNetworkKeys = localMachineClassNetwork.GetSubKeyNames();
 
                 TimeSpan t = TimeSpan.FromMilliseconds(GetTickCount64());
                 paramName = string.Format(fmtString40, "System Uptime :", t.ToString());
@@ -681,7 +658,7 @@ namespace QuadaZo
                     string providerName = currentKey.GetValue("ProviderName").ToString();
 
                     i = 0;
-                    foreach (string connection in interfaceGUID)
+                    foreach (string connection in interfaceNames)
                     {
                         if (instanceIDs[i++] != NetCfgInstanceId)
                         {
@@ -734,19 +711,17 @@ namespace QuadaZo
 
                         var lines = desc.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
 
-                        string sriovInfo = GetNetAdapterSRIOV(connection);
+                        GetNetAdapterSRIOV(connection);
 
                         // Holders for parsing IPConfiguration strings
                         string ipv4 = string.Empty;
                         string ipv4Address = string.Empty;
                         string ipv6 = string.Empty;
                         string ipv6Address = string.Empty;
-                        string dhcpEnabled = string.Empty;
                         string dhcpInfo = string.Empty;
                         string gatewayAddress = string.Empty;
                         string gatewayInfo = string.Empty;
                         string mtuInfo = string.Empty;
-                        string gatewayMetric = string.Empty;
 
                         foreach (string strVal in lines)
                         {
@@ -822,15 +797,15 @@ namespace QuadaZo
                         }
 
 
-                        DateTime nicFinish = System.DateTime.Now;
+                        DateTime nicFinish = DateTime.Now;
                         TimeSpan nicDelta = nicFinish - nicStart;
                         Console.WriteLine("NIC Elapsed Time : " + nicDelta.ToString());
                     }
                 }
                 DoIPConfig();
 
-                finish = System.DateTime.Now;
-                delta = finish - start;
+                DateTime finish = DateTime.Now;
+                TimeSpan delta = finish - start;
                 Console.WriteLine("");
                 Console.WriteLine("Total Elapsed Time : " + delta.ToString());
             }
