@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Management.Automation;
 using Microsoft.Win32;
 
 namespace QuadaZo
@@ -644,8 +642,7 @@ namespace QuadaZo
             }
 
             // DriverDesc
-            string driverDescription = string.Empty;
-            driverDescription = instanceKey.GetValue("DriverDesc", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            string driverDescription = instanceKey.GetValue("DriverDesc", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (driverDescription != "-")
             {
                 ValueNameList.Remove(@"DriverDesc");
@@ -851,7 +848,7 @@ namespace QuadaZo
                 if (vbd == true)
                 {
                     int devNum = 0;
-                    bool result = Int32.TryParse(busNum, out devNum);
+                    Int32.TryParse(busNum, out devNum);
                     busNum = devNum.ToString(@"D4");
 
                     RegistryKey VBDKey = localKey.OpenSubKey(@"System\CurrentControlSet\Control\Class\{4D36E97D-E325-11CE-BFC1-08002BE10318}\" + busNum);
@@ -865,8 +862,8 @@ namespace QuadaZo
 
             // Interface state
             NDIS.MiniportDriver mpDriver = new NDIS.MiniportDriver();
-            string linkState = mpDriver.GetLinkState(NetCfgInstanceId);
-            string currentMAC = mpDriver.GetCurrentMAC(NetCfgInstanceId);
+            mpDriver.GetLinkState(NetCfgInstanceId);
+            mpDriver.GetCurrentMAC(NetCfgInstanceId);
             string permanentMAC = mpDriver.GetPermanentMAC(NetCfgInstanceId);
 
             // Driver Name

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Management;
-using System.Management.Automation;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
@@ -21,7 +18,7 @@ namespace QuadaZo
         private static void Output_Emulex_Registry(RegistryKey instanceKey, String[] valueNames)
         {
             List<string> checkList = new List<string>(valueNames);
-            String stringToWrite = String.Empty;;
+            String stringToWrite = String.Empty;
             string valueCompare = String.Empty;
             string valueStr = String.Empty;
 

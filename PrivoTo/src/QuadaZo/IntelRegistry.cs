@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 using System.Collections.Generic;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 
 namespace QuadaZo
 {
@@ -11,12 +9,10 @@ namespace QuadaZo
     {
         static void Output_Intel_Registry(RegistryKey instanceKey, string[] valueNames)
         {
-            List<string> settingsFound = new List<string>(valueNames);
+            List<string> remainingValues = new List<string>(valueNames);
             string tempValue;
             string driverName;
-            string temp;
             NDIS.MiniportDriver ndisDriver;
-            string intelFWVersion = String.Empty;
 
             tempValue = instanceKey.GetValue("EnablelPME", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             switch (tempValue)
@@ -35,14 +31,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("EnablelPME");
+                remainingValues.Remove("EnablelPME");
                 paramName = String.Format(fmtString40, "EnablelPME", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*EncapOverhead", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*EncapOverhead");
+                remainingValues.Remove("*EncapOverhead");
                 paramName = String.Format(fmtString40, "*EncapOverhead", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -72,7 +68,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*FlowControl");
+                remainingValues.Remove("*FlowControl");
                 paramName = String.Format(fmtString40, "*FlowControl", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -114,7 +110,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*IfType");
+                remainingValues.Remove("*IfType");
                 paramName = String.Format(fmtString40, "*IfType", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -136,7 +132,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*InterruptModeration");
+                remainingValues.Remove("*InterruptModeration");
                 paramName = String.Format(fmtString40, "*InterruptModeration", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -163,14 +159,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*IPChecksumOffloadIPv4");
+                remainingValues.Remove("*IPChecksumOffloadIPv4");
                 paramName = String.Format(fmtString40, "*IPChecksumOffloadIPv4", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*JumboPacket", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*JumboPacket");
+                remainingValues.Remove("*JumboPacket");
                 paramName = String.Format(fmtString40, "*Jumbo Packet", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -191,7 +187,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*LsoV1IPv4");
+                remainingValues.Remove("*LsoV1IPv4");
                 paramName = String.Format(fmtString40, "*LsoV1IPv4", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -212,7 +208,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*LsoV2IPv4");
+                remainingValues.Remove("*LsoV2IPv4");
                 paramName = String.Format(fmtString40, "*LsoV2IPv4", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -234,7 +230,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*LsoV2IPv6");
+                remainingValues.Remove("*LsoV2IPv6");
                 paramName = String.Format(fmtString40, "*LsoV2IPv6", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -280,22 +276,22 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*MediaType");
+                remainingValues.Remove("*MediaType");
                 paramName = String.Format(fmtString40, "*MediaType", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("NetworkAddress", String.Empty, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != String.Empty)
             {
-                settingsFound.Remove("*NetworkAddress");
-                temp = tempValue.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
-                paramName = String.Format(fmtString40, "Locally Administered Address", temp);
+                remainingValues.Remove("*NetworkAddress");
+                string formattedAddress = tempValue.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
+                paramName = String.Format(fmtString40, "Locally Administered Address", formattedAddress);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*MaxRssProcessors", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*MaxRssProcessors");
+                remainingValues.Remove("*MaxRssProcessors");
                 paramName = String.Format(fmtString40, "*MaxRSSProcessors", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -337,14 +333,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*NumaNodeId");
+                remainingValues.Remove("*NumaNodeId");
                 paramName = String.Format(fmtString40, "*NumaNodeId", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*NumRssQueues", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*NumRssQueues");
+                remainingValues.Remove("*NumRssQueues");
                 paramName = String.Format(fmtString40, "*NumRSSQueues", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -365,7 +361,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*PacketDirect");
+                remainingValues.Remove("*PacketDirect");
                 paramName = String.Format(fmtString40, "*PacketDirect", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -386,7 +382,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*PMARPOffload");
+                remainingValues.Remove("*PMARPOffload");
                 paramName = String.Format(fmtString40, "*PMARPOffload", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -407,7 +403,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*PMNSOffload");
+                remainingValues.Remove("*PMNSOffload");
                 paramName = String.Format(fmtString40, "*PMNSOffload", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -434,14 +430,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*PriorityVLANTag");
+                remainingValues.Remove("*PriorityVLANTag");
                 paramName = String.Format(fmtString40, "*PriorityVLANTag", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*ReceiveBuffers", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*ReceiveBuffers");
+                remainingValues.Remove("*ReceiveBuffers");
                 paramName = String.Format(fmtString40, "*ReceiveBuffers", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -462,21 +458,21 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RSS");
+                remainingValues.Remove("*RSS");
                 paramName = String.Format(fmtString40, "*RSS", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*RssBaseProcNumber", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RssBaseProcNumber");
+                remainingValues.Remove("*RssBaseProcNumber");
                 paramName = String.Format(fmtString40, "*RssBaseProcNumber", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*RssMaxProcNumber", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RssMaxProcNumber");
+                remainingValues.Remove("*RssMaxProcNumber");
                 paramName = String.Format(fmtString40, "*RssMaxProcNumber", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -506,7 +502,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RSSProfile");
+                remainingValues.Remove("*RSSProfile");
                 paramName = String.Format(fmtString40, "*RSSProfile", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -542,7 +538,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*SpeedDuplex");
+                remainingValues.Remove("*SpeedDuplex");
                 paramName = String.Format(fmtString40, "*SpeedDuplex", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -563,8 +559,8 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*SRIOV");
-                settingsFound.Remove("*Sriov");
+                remainingValues.Remove("*SRIOV");
+                remainingValues.Remove("*Sriov");
                 paramName = String.Format(fmtString40, "*SRIOV", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -591,7 +587,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*TCPChecksumOffloadIPv4");
+                remainingValues.Remove("*TCPChecksumOffloadIPv4");
                 paramName = String.Format(fmtString40, "*TCPChecksumOffloadIPv4", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -618,14 +614,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*TCPChecksumOffloadIPv6");
+                remainingValues.Remove("*TCPChecksumOffloadIPv6");
                 paramName = String.Format(fmtString40, "*TCPChecksumOffloadIPv6", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("*TransmitBuffers", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("*TransmitBuffers");
+                remainingValues.Remove("*TransmitBuffers");
                 paramName = String.Format(fmtString40, "*TransmitBuffers", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -653,7 +649,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*UDPChecksumOffloadIPv4");
+                remainingValues.Remove("*UDPChecksumOffloadIPv4");
                 paramName = String.Format(fmtString40, "*UDPChecksumOffloadIPv4", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -680,7 +676,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*UDPChecksumOffloadIPv6");
+                remainingValues.Remove("*UDPChecksumOffloadIPv6");
                 paramName = String.Format(fmtString40, "*UDPChecksumOffloadIPv6", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -701,7 +697,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*VMQ");
+                remainingValues.Remove("*VMQ");
                 paramName = String.Format(fmtString40, "*VMQ", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -722,7 +718,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*WakeOnMagicPacket");
+                remainingValues.Remove("*WakeOnMagicPacket");
                 paramName = String.Format(fmtString40, "*WakeOnMagicPacket", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -743,112 +739,112 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*WakeOnPattern");
+                remainingValues.Remove("*WakeOnPattern");
                 paramName = String.Format(fmtString40, "*WakeOnPattern", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("BusNumber", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("BusNumber");
+                remainingValues.Remove("BusNumber");
                 paramName = String.Format(fmtString40, "BusNumber", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("BusType", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("BusType");
+                remainingValues.Remove("BusType");
                 paramName = String.Format(fmtString40, "BusType", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("ComponentId", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("ComponentId");
+                remainingValues.Remove("ComponentId");
                 paramName = String.Format(fmtString40, "ComponentId", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("DeviceInstanceID", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("DeviceInstanceID");
+                remainingValues.Remove("DeviceInstanceID");
                 paramName = String.Format(fmtString40, "DeviceInstanceID", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("DMACoalescing", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("DMACoalescing");
+                remainingValues.Remove("DMACoalescing");
                 paramName = String.Format(fmtString40, "DMACoalescing", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("DriverDate", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("DriverDate");
+                remainingValues.Remove("DriverDate");
                 paramName = String.Format(fmtString40, "DriverDate", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("DriverDesc", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("DriverDesc");
+                remainingValues.Remove("DriverDesc");
                 paramName = String.Format(fmtString40, "DriverDesc", tempValue);
                 Console.WriteLine(paramName);
             }
             driverVersion = instanceKey.GetValue("DriverVersion", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (driverVersion != "-")
             {
-                settingsFound.Remove("DriverVersion");
+                remainingValues.Remove("DriverVersion");
                 paramName = String.Format(fmtString40, "DriverVersion", driverVersion);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("EEELinkAdvertisement", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("EEELinkAdvertisement");
+                remainingValues.Remove("EEELinkAdvertisement");
                 paramName = String.Format(fmtString40, "EEELinkAdvertisement", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("EnableDca", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("EnableDca");
+                remainingValues.Remove("EnableDca");
                 paramName = String.Format(fmtString40, "EnableDca", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("EnableLLI", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("EnableLLI");
+                remainingValues.Remove("EnableLLI");
                 paramName = String.Format(fmtString40, "EnableLLI", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("EnablePME", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("EnablePME");
+                remainingValues.Remove("EnablePME");
                 paramName = String.Format(fmtString40, "EnablePME", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("EnableWakeOnManagmentOnTCO", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("EnableWakeOnManagmentOnTCO");
+                remainingValues.Remove("EnableWakeOnManagmentOnTCO");
                 paramName = String.Format(fmtString40, "EnableWakeOnManagmentOnTCO", tempValue);
                 Console.WriteLine(paramName);
             }
             InfPath = instanceKey.GetValue("InfPath", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (InfPath != "-")
             {
-                settingsFound.Remove("InfPath");
+                remainingValues.Remove("InfPath");
                 paramName = String.Format(fmtString40, "InfPath", InfPath);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("InfSection", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("InfSection");
+                remainingValues.Remove("InfSection");
                 paramName = String.Format(fmtString40, "InfSection", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -881,14 +877,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("ITR");
+                remainingValues.Remove("ITR");
                 paramName = String.Format(fmtString40, "ITR", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("LogLinkStateEvent", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("LogLinkStateEvent");
+                remainingValues.Remove("LogLinkStateEvent");
                 paramName = String.Format(fmtString40, "LogLinkStateEvent", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -912,42 +908,42 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("MasterSlave");
+                remainingValues.Remove("MasterSlave");
                 paramName = String.Format(fmtString40, "MasterSlave", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("MatchingDeviceId", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("MatchingDeviceId");
+                remainingValues.Remove("MatchingDeviceId");
                 paramName = String.Format(fmtString40, "MatchingDeviceId", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("MulticastFilterType", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("MulticastFilterType");
+                remainingValues.Remove("MulticastFilterType");
                 paramName = String.Format(fmtString40, "MulticastFilterType", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("NetCfgInstanceId", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("NetCfgInstanceId");
+                remainingValues.Remove("NetCfgInstanceId");
                 paramName = String.Format(fmtString40, "NetCfgInstanceId", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("PciScanMethod", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("PciScanMethod");
+                remainingValues.Remove("PciScanMethod");
                 paramName = String.Format(fmtString40, "PciScanMethod", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("ProviderName", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("ProviderName");
+                remainingValues.Remove("ProviderName");
                 paramName = String.Format(fmtString40, "ProviderName", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -968,35 +964,35 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("ReduceSpeedOnPowerDown");
+                remainingValues.Remove("ReduceSpeedOnPowerDown");
                 paramName = String.Format(fmtString40, "ReduceSpeedOnPowerDown", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("SlotNumber", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("SlotNumber");
+                remainingValues.Remove("SlotNumber");
                 paramName = String.Format(fmtString40, "SlotNumber", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("TxIntDelay", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("TxIntDelay");
+                remainingValues.Remove("TxIntDelay");
                 paramName = String.Format(fmtString40, "TxIntDelay", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("VlanFiltering", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("VlanFiltering");
+                remainingValues.Remove("VlanFiltering");
                 paramName = String.Format(fmtString40, "VlanFiltering", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("VMQSupported", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("VMQSupported");
+                remainingValues.Remove("VMQSupported");
                 paramName = String.Format(fmtString40, "VMQSupported", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1020,7 +1016,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("WaitAutoNegComplete");
+                remainingValues.Remove("WaitAutoNegComplete");
                 paramName = String.Format(fmtString40, "WaitAutoNegComplete", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1041,14 +1037,14 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("WakeOnLink");
+                remainingValues.Remove("WakeOnLink");
                 paramName = String.Format(fmtString40, "WakeOnLink", tempValue);
                 Console.WriteLine(paramName);
             }
             tempValue = instanceKey.GetValue("WakeOnSlot", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != "-")
             {
-                settingsFound.Remove("WakeOnSlot");
+                remainingValues.Remove("WakeOnSlot");
                 paramName = String.Format(fmtString40, "WakeOnSlot", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1111,7 +1107,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*PhysicalMediaType");
+                remainingValues.Remove("*PhysicalMediaType");
                 paramName = String.Format(fmtString40, "*PhysicalMediaType", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1132,7 +1128,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*QOS");
+                remainingValues.Remove("*QOS");
                 paramName = String.Format(fmtString40, "*QOS", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1153,7 +1149,7 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RSCIPv4");
+                remainingValues.Remove("*RSCIPv4");
                 paramName = String.Format(fmtString40, "*RSCIPv4", tempValue);
                 Console.WriteLine(paramName);
             }
@@ -1174,30 +1170,29 @@ namespace QuadaZo
             }
             if (tempValue != "-")
             {
-                settingsFound.Remove("*RssOnHostVPorts");
+                remainingValues.Remove("*RssOnHostVPorts");
                 paramName = String.Format(fmtString40, "*RssOnHostVPorts", tempValue);
                 Console.WriteLine(paramName);
             }
-            ExtraParameters(instanceKey, settingsFound);
+            ExtraParameters(instanceKey, remainingValues);
             ndisDriver = new NDIS.MiniportDriver();
             ndisDriver.GetLinkState(NetCfgInstanceId);
             ndisDriver.GetCurrentMAC(NetCfgInstanceId);
             ndisDriver.GetPermanentMAC(NetCfgInstanceId);
             char[] delimChars = { ' ', '\n', '\r', '\\' };
-            string buffer = string.Empty;
+            string infText = string.Empty;
             try
             {
                 //Open the file
-                string path;
-                path = System.Environment.GetEnvironmentVariable("windir");
-                buffer = File.ReadAllText(path + "\\Inf\\" + InfPath);
+                string windir = System.Environment.GetEnvironmentVariable("windir");
+                infText = File.ReadAllText(windir + "\\Inf\\" + InfPath);
             }
             catch (Exception e)
             {
                 Console.WriteLine("ERROR: " + e.Message);
                 Console.WriteLine(" ");
             }
-            string[] words = buffer.Split(delimChars, StringSplitOptions.RemoveEmptyEntries);
+            string[] words = infText.Split(delimChars, StringSplitOptions.RemoveEmptyEntries);
             int index = 0;
             {
                 driverName = String.Empty;
@@ -1229,7 +1224,7 @@ namespace QuadaZo
                 Console.Write(paramName);
             }
             Console.WriteLine("");
-            intelFWVersion = ndisDriver.GetIntelFirmwareVersion(NetCfgInstanceId);
+            ndisDriver.GetIntelFirmwareVersion(NetCfgInstanceId);
             ndisDriver.GetStatistics(NetCfgInstanceId);
             Console.WriteLine("");
             ndisDriver.GetReceiveScaleCapabilities(NetCfgInstanceId);

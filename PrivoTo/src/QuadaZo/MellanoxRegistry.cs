@@ -1,15 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Management;
-using System.Management.Automation;
-using System.Security;
-using System.Security.Principal;
-using System.IO;
-using System.IO.Compression;
-using ADAPTER_TYPE = System.UInt32;
-using NDIS_MEDIUM = System.Int32;
-using NDIS_HARDWARE_LINK_SPEED = System.UInt64;
-using NDIS_PHYSICAL_MEDIUM = System.Int32;
 
 
 namespace QuadaZo
@@ -1150,12 +1140,11 @@ namespace QuadaZo
                 Console.WriteLine(paramName);
             }
 
-            string lpAdd = instanceKey.GetValue("NetworkAddress", string.Empty, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            string lpAddFormatted;
-            if (lpAdd != string.Empty)
+            string networkAddress = instanceKey.GetValue("NetworkAddress", string.Empty, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            if (networkAddress != string.Empty)
             {
-                lpAddFormatted = lpAdd.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
-                paramName = string.Format(fmtString40, "Locally Administered Address", lpAddFormatted);
+                string formattedAddress = networkAddress.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
+                paramName = string.Format(fmtString40, "Locally Administered Address", formattedAddress);
                 remainingValues.Remove("NetworkAddress");
                 Console.WriteLine(paramName);
             }
@@ -1176,13 +1165,12 @@ namespace QuadaZo
             // Miniport 
             mpAdapter.GetPermanentMAC(NetCfgInstanceId);
 
-            var charsToTrim = new char[] { ' ', '\n', '\r', '\\' };
-            var infPath = string.Empty;
-            string lpName;
+            var delimiters = new char[] { ' ', '\n', '\r', '\\' };
+            var infText = string.Empty;
             try
             {
-                lpName = Environment.GetEnvironmentVariable("windir");
-                infPath = System.IO.File.ReadAllText($"{lpName}\\Inf\\{InfPath}");
+                string windir = Environment.GetEnvironmentVariable("windir");
+                infText = System.IO.File.ReadAllText($"{windir}\\Inf\\{InfPath}");
             }
             catch (Exception e)
             {
@@ -1190,7 +1178,7 @@ namespace QuadaZo
                 Console.WriteLine(" ");
             }
 
-            string[] list = infPath.Split(charsToTrim, StringSplitOptions.RemoveEmptyEntries);
+            string[] list = infText.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
             int i = 0;
             string driverName = string.Empty;
             foreach (var keyword in list)
@@ -1229,8 +1217,7 @@ namespace QuadaZo
                 Console.WriteLine(paramName);
             }
 
-            string cmdText = "Get-MlnxFirmwareIdentity";
-            GetMellanoxFirmware(cmdText);
+            GetMellanoxFirmware("Get-MlnxFirmwareIdentity");
 
             // Miniport - NDIS_STATISTICS
             mpAdapter.GetStatistics(NetCfgInstanceId);

@@ -2,9 +2,6 @@ namespace QuadaZo {
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;
-    using System.Management.Automation;
-    using System.Management.Automation.Runspaces;
-    using System.Security.Principal;
 
     partial class Program {
         private static void Output_QLogic_Registry(RegistryKey instanceKey, string[] valueNames) {
@@ -63,29 +60,29 @@ namespace QuadaZo {
                 Console.WriteLine(paramName);
             }
 
-            var tcpCheckOffload4 = instanceKey.GetValue("*IPChecksumOffloadIPv4", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            switch (tcpCheckOffload4) {
+            var ipCheckOffload4 = instanceKey.GetValue("*IPChecksumOffloadIPv4", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            switch (ipCheckOffload4) {
                 case "0":
-                    tcpCheckOffload4 = "(0) - Disabled";
+                    ipCheckOffload4 = "(0) - Disabled";
                     break;
                 case "1":
-                    tcpCheckOffload4 = "(1) - Tx Enabled";
+                    ipCheckOffload4 = "(1) - Tx Enabled";
                     break;
                 case "2":
-                    tcpCheckOffload4 = "(2) - Rx Enabled";
+                    ipCheckOffload4 = "(2) - Rx Enabled";
                     break;
                 case "3":
-                    tcpCheckOffload4 = "(3) - Rx & Tx Enabled";
+                    ipCheckOffload4 = "(3) - Rx & Tx Enabled";
                     break;
                 case "-":
                     break;
                 default:
-                    tcpCheckOffload4 = "*** INVALID VALUE --> " + tcpCheckOffload4;
+                    ipCheckOffload4 = "*** INVALID VALUE --> " + ipCheckOffload4;
                     break;
             }
-            if (tcpCheckOffload4 != "-") {
+            if (ipCheckOffload4 != "-") {
                 regParamList.Remove("*IPChecksumOffloadIPv4");
-                paramName = String.Format(fmtString40, "*IPChecksumOffloadIPv4", tcpCheckOffload4);
+                paramName = String.Format(fmtString40, "*IPChecksumOffloadIPv4", ipCheckOffload4);
                 Console.WriteLine(paramName);
             }
 
@@ -616,10 +613,10 @@ namespace QuadaZo {
                 Console.WriteLine(paramName);
             }
 
-            var netwrkAddress = instanceKey.GetValue("NetworkAddress", string.Empty, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            if (netwrkAddress != string.Empty) {
-                var hypensAddress = netwrkAddress.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
-                paramName = String.Format(fmtString40, "Locally Administered Address", hypensAddress);
+            var networkAddress = instanceKey.GetValue("NetworkAddress", string.Empty, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            if (networkAddress != string.Empty) {
+                var formattedAddress = networkAddress.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
+                paramName = String.Format(fmtString40, "Locally Administered Address", formattedAddress);
                 regParamList.Remove("NetworkAddress");
                 Console.WriteLine(paramName);
             }
@@ -634,27 +631,27 @@ namespace QuadaZo {
             myDriver.GetPermanentMAC(NetCfgInstanceId);
 
             char[] delim = { ' ', '\n', '\r' };
-            string strBlock = string.Empty;
+            string infText = string.Empty;
             try {
-                string sysDir = System.Environment.GetEnvironmentVariable("windir");
-                strBlock = System.IO.File.ReadAllText(sysDir + @"\Inf\" + InfPath);
+                string windir = System.Environment.GetEnvironmentVariable("windir");
+                infText = System.IO.File.ReadAllText(windir + @"\Inf\" + InfPath);
             }
             catch (Exception e) {
                 Console.WriteLine("ERROR: " + e.Message);
                 Console.WriteLine(" ");
             }
 
-            string[] splitString = strBlock.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+            string[] splitString = infText.Split(delim, StringSplitOptions.RemoveEmptyEntries);
 
             int indexer = 0;
-            string driverPath = string.Empty;
+            string driverName = string.Empty;
             foreach (string element in splitString) {
                 if (splitString[indexer++].ToLower().Contains(".cat")) {
-                    driverPath = splitString[indexer - 1].Replace(".cat", ".sys");
+                    driverName = splitString[indexer - 1].Replace(".cat", ".sys");
                 }
             }
 
-            paramName = String.Format("{0,-40} {1,-15}", "DriverName", driverPath);
+            paramName = String.Format(fmtString40, "DriverName", driverName);
             Console.WriteLine(paramName);
 
             if (driverVersion != "-") {
