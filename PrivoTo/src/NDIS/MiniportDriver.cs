@@ -102,7 +102,7 @@ namespace NDIS
         //*********************************************************
         // NDIS_LINK_STATE
         //*********************************************************
-        public string GetLinkState(string guid)
+        public void GetLinkState(string guid)
         {
             Console.WriteLine("");
             Console.WriteLine("++++++++++++++++++++++++++++ Adapter Information ++++++++++++++++++++++++++++++++++++++");
@@ -110,7 +110,7 @@ namespace NDIS
 
             byte[] data = QueryOid(guid, OID_GEN_LINK_STATE, "OID_GEN_LINK_STATE");
             if (data == null)
-                return string.Empty;
+                return;
 
             string[] connectStates = { "(0) - Unknown", "(1) - Connected", "(2) - Disconnected" };
             string[] duplexStates = { "(0) - Unknown", "(1) - Half Duplex", "(2) - Full Duplex" };
@@ -129,20 +129,17 @@ namespace NDIS
             Console.WriteLine(string.Format(fmtString40, "Auto Negotiation", ToNames(BitConverter.ToUInt32(data, 36),
                 new uint[] { 0x1, 0x2, 0x4, 0x8 },
                 new[] { "Transmit Speed", "Receive Speed", "Duplex", "Pause Functions" })));
-
-            return linkState;
         }
 
         //*********************************************************
         //*********************************************************
-        public string GetCurrentMAC(string guid)
+        public void GetCurrentMAC(string guid)
         {
             byte[] data = QueryOid(guid, OID_802_3_CURRENT_ADDRESS, "OID_802_3_CURRENT_ADDRESS");
             if (data == null)
-                return string.Empty;
+                return;
 
             Console.WriteLine(string.Format(fmtString40, "Current MAC Address", ToMAC(data, 0)));
-            return ToMAC(data, 0);
         }
 
         //*********************************************************
@@ -182,11 +179,9 @@ namespace NDIS
             return string.Empty;
         }
 
-        public string GetIntelFirmwareVersion(string guid)
+        public void GetIntelFirmwareVersion(string guid)
         {
-            string version = GetFirmwareVersion("Get-IntelNetAdapter", "InterfaceGuid", guid);
-            Console.WriteLine(string.Format(fmtString40, "Firmware Version", version));
-            return version;
+            Console.WriteLine(string.Format(fmtString40, "Firmware Version", GetFirmwareVersion("Get-IntelNetAdapter", "InterfaceGuid", guid)));
         }
 
         public string GetEmulexFirmwareVersion(string guid)
