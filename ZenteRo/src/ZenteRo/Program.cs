@@ -14,14 +14,14 @@ namespace ZenteRo
         {
             public string teamName;
             public string teamMode;
-            public string teamLoadBalaneMode;
+            public string teamLoadBalanceMode;
             public string teamStatus;
             public string teamLacpTimer;
             public string teamMemberTitle;
             public string teamIPAddress;
             public string teamNameHTML;
             public string teamModeHTML;
-            public string teamLoadBalaneModeHTML;
+            public string teamLoadBalanceModeHTML;
             public string teamStatusHTML;
             public string teamLacpTimerHTML;
             public string teamMemberTitleHTML;
@@ -103,10 +103,10 @@ namespace ZenteRo
 
             }
 
-            bool textWrite = false;
+            bool inputOnShare = false;
             if (infile.StartsWith(@"\\"))
             {
-                textWrite = true;
+                inputOnShare = true;
             }
 
             string outDir = Path.GetDirectoryName(args[1]);
@@ -156,8 +156,8 @@ namespace ZenteRo
                     team.teamIPAddress = inarray[index++];
                     team.teamModeHTML = "&nbsp&nbsp&nbsp" + inarray[index].Replace(" ", "&nbsp") + "\n";
                     team.teamMode = inarray[index++];
-                    team.teamLoadBalaneModeHTML = "&nbsp&nbsp&nbsp" + inarray[index].Replace(" ", "&nbsp") + "\n";
-                    team.teamLoadBalaneMode = inarray[index++];
+                    team.teamLoadBalanceModeHTML = "&nbsp&nbsp&nbsp" + inarray[index].Replace(" ", "&nbsp") + "\n";
+                    team.teamLoadBalanceMode = inarray[index++];
                     team.teamStatusHTML = "&nbsp&nbsp&nbsp" + inarray[index].Replace(" ", "&nbsp") + "\n";
                     team.teamStatus = inarray[index++];
                     team.teamLacpTimerHTML = "&nbsp&nbsp&nbsp" + inarray[index].Replace(" ", "&nbsp") + "\n";
@@ -222,13 +222,13 @@ namespace ZenteRo
                     NICArrayTEXT[nicArrayIndex][y++] = inarray[index];
                     if (inarray[index].Contains("Description"))
                     {
-                        bool falseDescriptioon = false;
+                        bool wrappedDescription = false;
                         if (!inarray[index + 1].Contains("DHCP"))
                         {
                             NICArrayTEXT[nicArrayIndex][y - 1] += inarray[index + 1].Trim();
                             // Quick fix para HP4SA's.. no queda dinamico con mas de 2 lineas.
                             inarray[index] = NICArrayTEXT[nicArrayIndex][y - 1];
-                            falseDescriptioon = true;
+                            wrappedDescription = true;
                         }
 
                         // Pad single-digit adapter numbers so they sort correctly
@@ -246,7 +246,7 @@ namespace ZenteRo
                                                 
                         nicIndex[nicArraySortIndex] = nicArrayIndex;
                         nicArraySortIndex++;
-                         if (falseDescriptioon == true)
+                         if (wrappedDescription == true)
                         {
                             index++;
                             inarray[index] = NICArrayTEXT[nicArrayIndex][y - 1];
@@ -255,32 +255,32 @@ namespace ZenteRo
                     }
                     NICArrayHTML[nicArrayIndex][htmlMainIndex] = "\t\t\t\t" + htmlBreak + inarray[index].Replace(" ", "&nbsp") + "\n";
                     //  check if array value contains error differente than 0, append <mark></mark> tag
-                    string test = NICArrayHTML[nicArrayIndex][htmlMainIndex];
-                    int startPos = test.IndexOf("&nbsp&nbsp&nbsp");
+                    string htmlLine = NICArrayHTML[nicArrayIndex][htmlMainIndex];
+                    int startPos = htmlLine.IndexOf("&nbsp&nbsp&nbsp");
                     string pattern2 = ":";
                     MatchCollection mc2 = Regex.Matches(NICArrayHTML[nicArrayIndex][htmlMainIndex], pattern2);
                     string pattern3 = "-";
                     MatchCollection mc3 = Regex.Matches(NICArrayHTML[nicArrayIndex][htmlMainIndex], pattern3);
 
-                        if (test.Contains("Errors") || test.Contains("Discards")){
+                        if (htmlLine.Contains("Errors") || htmlLine.Contains("Discards")){
                     Regex r = new Regex(@"[.,0-9]+$"); // matches integer literals at the end of the string, possibly with dots and/or commas
-                    Match m = r.Match(test);
+                    Match m = r.Match(htmlLine);
                         if (m.Success) {
                         // Don't try Float.TryParse, because then "8.736.591" would be parsed as the float literal "8.736" with the remainder "591" failing to parse
                             if (Int32.TryParse(m.Value.Replace(".", String.Empty).Replace(",", String.Empty), out int errorCount)) {
                                 if (errorCount != 0) { 
-                                    test = test.Insert(m.Index, @"<mark>");
-                                   test = test.Insert(test.Length-1, @"</mark>");
+                                    htmlLine = htmlLine.Insert(m.Index, @"<mark>");
+                                   htmlLine = htmlLine.Insert(htmlLine.Length-1, @"</mark>");
                                 } 
                             }
                         }
                     }
-                    if (test.Contains("Adapter&nbspRegistry&nbspValues"))
+                    if (htmlLine.Contains("Adapter&nbspRegistry&nbspValues"))
                     {
                         adapterRegistryBegin = y + 1;
                         adapterRegistryHTMLBegin = htmlMainIndex + 1;
                     }
-                    if (test.Contains("Virtual&nbspBus&nbspRegistry"))
+                    if (htmlLine.Contains("Virtual&nbspBus&nbspRegistry"))
                     {
                         adapterRegistryEnd = y - 4;
                         adapterRegistryHTMLEnd = htmlMainIndex - 4;
@@ -288,43 +288,43 @@ namespace ZenteRo
                         Array.Sort(NICArrayHTML[nicArrayIndex], adapterRegistryHTMLBegin, adapterRegistryHTMLEnd - adapterRegistryHTMLBegin + 2);
                         textOmit = true;
                     }
-                    if (test.Contains("Adapter&nbspInformation") && !textOmit)
+                    if (htmlLine.Contains("Adapter&nbspInformation") && !textOmit)
                     {
                         adapterRegistryEnd = y - 4;
                         adapterRegistryHTMLEnd = htmlMainIndex - 4;
                         Array.Sort(NICArrayTEXT[nicArrayIndex], adapterRegistryBegin, adapterRegistryEnd - adapterRegistryBegin + 1);
                         Array.Sort(NICArrayHTML[nicArrayIndex], adapterRegistryHTMLBegin, adapterRegistryHTMLEnd - adapterRegistryHTMLBegin + 2);
                     }
-                    if (test.Contains("Key:"))
+                    if (htmlLine.Contains("Key:"))
                     {
-                        int tempStrPos = test.IndexOf("\n");
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(tempStrPos, @"<span>");
+                        int tempStrPos = htmlLine.IndexOf("\n");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(tempStrPos, @"<span>");
 
                     }
-                    if (test.Contains("Multicast&nbspTable"))
+                    if (htmlLine.Contains("Multicast&nbspTable"))
                     {
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(0, @"</span>");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(0, @"</span>");
                     }
-                    if (mc3.Count >= 5 && !test.Contains("Address"))
+                    if (mc3.Count >= 5 && !htmlLine.Contains("Address"))
                     {
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(0, @"<span>");
-                        test = NICArrayHTML[nicArrayIndex][htmlMainIndex];
-                        int tempStrPos = test.IndexOf("\n");
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(tempStrPos, @"</span>");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(0, @"<span>");
+                        htmlLine = NICArrayHTML[nicArrayIndex][htmlMainIndex];
+                        int tempStrPos = htmlLine.IndexOf("\n");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(tempStrPos, @"</span>");
                     }
                     else if (mc2.Count == 8)
                     {
-	                    startPos = test.IndexOf('>');
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(startPos + 1, @"<span>");
-                        test = NICArrayHTML[nicArrayIndex][htmlMainIndex];
-                        int tempStrPos = test.IndexOf("\n");
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(tempStrPos, @"</span>");
-                    } else if (test.Contains("&nbsp&nbsp&nbsp"))
+	                    startPos = htmlLine.IndexOf('>');
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(startPos + 1, @"<span>");
+                        htmlLine = NICArrayHTML[nicArrayIndex][htmlMainIndex];
+                        int tempStrPos = htmlLine.IndexOf("\n");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(tempStrPos, @"</span>");
+                    } else if (htmlLine.Contains("&nbsp&nbsp&nbsp"))
                     {
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(startPos, @"<span>");
-                        test = NICArrayHTML[nicArrayIndex][htmlMainIndex];
-                        int tempStrPos = test.IndexOf("\n");
-                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = test.Insert(tempStrPos, @"</span>");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(startPos, @"<span>");
+                        htmlLine = NICArrayHTML[nicArrayIndex][htmlMainIndex];
+                        int tempStrPos = htmlLine.IndexOf("\n");
+                        NICArrayHTML[nicArrayIndex][htmlMainIndex] = htmlLine.Insert(tempStrPos, @"</span>");
 
                     }
 
@@ -367,7 +367,7 @@ namespace ZenteRo
 
             // Generate TEXT file
 
-            if (!textWrite)
+            if (!inputOnShare)
             {
                 File.WriteAllText(inTextFile, string.Empty);
                 for (int i = 0; i < NicPageTextIndex; i++)
@@ -382,7 +382,7 @@ namespace ZenteRo
             Array.Resize(ref nicSort, nicArrayIndex);
             Array.Sort(nicSort, nicIndex);
 
-            if (!textWrite)
+            if (!inputOnShare)
             {
                 if (masterTeamList.Count > 0)
                     File.AppendAllText(inTextFile, "----------------------------- Teaming Summary -----------------------------\r\n\r\n");
@@ -408,7 +408,7 @@ namespace ZenteRo
                 File.AppendAllText(outfileHTML, team.teamNameHTML + htmlBreak + "\r\n");
                 File.AppendAllText(outfileHTML, team.teamIPAddressHTML + htmlBreak + "\r\n");
                 File.AppendAllText(outfileHTML, team.teamModeHTML + htmlBreak + "\r\n");
-                File.AppendAllText(outfileHTML, team.teamLoadBalaneModeHTML + htmlBreak + "\r\n");
+                File.AppendAllText(outfileHTML, team.teamLoadBalanceModeHTML + htmlBreak + "\r\n");
                 if (!team.teamLacpTimerHTML.Contains("99"))
                 {
                     File.AppendAllText(outfileHTML, team.teamLacpTimerHTML + htmlBreak + "\r\n");
@@ -416,12 +416,12 @@ namespace ZenteRo
                 File.AppendAllText(outfileHTML, team.teamStatusHTML + htmlBreak + "\r\n");
                 File.AppendAllText(outfileHTML, pEnd + "\r\n");
 
-                if (!textWrite)
+                if (!inputOnShare)
                 {
                     File.AppendAllText(inTextFile, "\r\n" + team.teamName + "\r\n");
                     File.AppendAllText(inTextFile, team.teamIPAddress + "\r\n");
                     File.AppendAllText(inTextFile, team.teamMode + "\r\n");
-                    File.AppendAllText(inTextFile, team.teamLoadBalaneMode + "\r\n");
+                    File.AppendAllText(inTextFile, team.teamLoadBalanceMode + "\r\n");
                     if (!team.teamLacpTimer.Contains("99"))
                     {
                         File.AppendAllText(inTextFile, team.teamLacpTimer + "\r\n");
@@ -433,14 +433,14 @@ namespace ZenteRo
                 {
                     int indexStart = member.IndexOf('[');
                     int indexEnd = member.IndexOf(']');
-                    string index_helper = member.Substring(indexStart, indexEnd - indexStart + 1);
+                    string memberConnection = member.Substring(indexStart, indexEnd - indexStart + 1);
 
                     for (int i = 0; i < nicSort.Length; i++)
                     {
                         int tempIndex = nicIndex[i];
                         if (tempIndex == 99)
                             continue;
-                        if (NICArrayHTML[tempIndex][1].Contains(index_helper))
+                        if (NICArrayHTML[tempIndex][1].Contains(memberConnection))
                         {
                             nicIndex[i] = 99;
                             int j = 0, k = 0;
@@ -452,7 +452,7 @@ namespace ZenteRo
                             File.AppendAllText(outfileHTML, "\t\t" + divEnd + "\n");
                             File.AppendAllText(outfileHTML, "\t" + divEnd + "\n");
 
-                            if (!textWrite)
+                            if (!inputOnShare)
                             {
                                 while (NICArrayTEXT[tempIndex][k] != null)
                                 {
@@ -467,17 +467,17 @@ namespace ZenteRo
                 File.AppendAllText(outfileHTML, htmlBreak);
             }
 
-            bool bannerUntem = true;
+            bool bannerUnteamed = true;
             for (int i = 0; i < nicArrayIndex; i++)
             {
                 int j = 0, k = 0;
                 if (nicIndex[i] == 99)
                     continue;
-                if (bannerUntem && masterTeamList.Count > 0)
+                if (bannerUnteamed && masterTeamList.Count > 0)
                 {
-                    bannerUntem = false;
+                    bannerUnteamed = false;
                     File.AppendAllText(outfileHTML, htmlBreak + "-------------------------------- UnTeamed NICs --------------------------------" + htmlBreak);
-                    if (!textWrite)
+                    if (!inputOnShare)
                         File.AppendAllText(inTextFile, "\r\n-------------------------------- UnTeamed NICs --------------------------------\r\n\r\n");
                 }
                 while (NICArrayHTML[nicIndex[i]][j] != null)
@@ -488,7 +488,7 @@ namespace ZenteRo
                 File.AppendAllText(outfileHTML, "\t\t" + divEnd + "\n");
                 File.AppendAllText(outfileHTML, "\t" + divEnd + "\n");
                 
-                if (!textWrite)
+                if (!inputOnShare)
                 {
                     while (NICArrayTEXT[nicIndex[i]][k] != null)
                     {
@@ -499,14 +499,14 @@ namespace ZenteRo
 
             }
             File.AppendAllText(outfileHTML, "-------------------------------- IP Config Output --------------------------------");
-            if (!textWrite)
+            if (!inputOnShare)
                 File.AppendAllText(inTextFile, "\r\n-------------------------------- IP Config Output --------------------------------\r\n\r\n");
 
             for (int i = 0; i < winipOutputIndex; i++)
             {
                 File.AppendAllText(outfileHTML, winipOutput[i]);
             }
-            if (!textWrite)
+            if (!inputOnShare)
             {
                 for (int i = 0; i < verboseWinPageTextIndex; i++)
                 {
