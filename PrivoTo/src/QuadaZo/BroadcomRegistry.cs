@@ -391,53 +391,53 @@ namespace QuadaZo
             }
 
             // *RSS
-            string recieveSideScaling = instanceKey.GetValue("*RSS", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            switch (recieveSideScaling)
+            string receiveSideScaling = instanceKey.GetValue("*RSS", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            switch (receiveSideScaling)
             {
-                case "0": recieveSideScaling = "(0) - Disabled"; break;
-                case "1": recieveSideScaling = "(1) - Enabled"; break;
+                case "0": receiveSideScaling = "(0) - Disabled"; break;
+                case "1": receiveSideScaling = "(1) - Enabled"; break;
                 case "-": break;
-                default: recieveSideScaling = "*** INVALID VALUE --> " + recieveSideScaling; break;
+                default: receiveSideScaling = "*** INVALID VALUE --> " + receiveSideScaling; break;
             }
-            if (recieveSideScaling != "-")
+            if (receiveSideScaling != "-")
             {
                 ValueNameList.Remove(@"*RSS");
-                paramName = string.Format(fmtString40, "*RSS", recieveSideScaling);
+                paramName = string.Format(fmtString40, "*RSS", receiveSideScaling);
                 Console.WriteLine(paramName);
             }
 
             // *RssOnHostVPorts
-            string recieveSideScalingOnHostVPorts = instanceKey.GetValue("*RssOnHostVPorts", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            switch (recieveSideScalingOnHostVPorts)
+            string receiveSideScalingOnHostVPorts = instanceKey.GetValue("*RssOnHostVPorts", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            switch (receiveSideScalingOnHostVPorts)
             {
-                case "0": recieveSideScalingOnHostVPorts = "(0) - Disabled"; break;
-                case "1": recieveSideScalingOnHostVPorts = "(1) - Enabled"; break;
+                case "0": receiveSideScalingOnHostVPorts = "(0) - Disabled"; break;
+                case "1": receiveSideScalingOnHostVPorts = "(1) - Enabled"; break;
                 case "-": break;
-                default: recieveSideScalingOnHostVPorts = "*** INVALID VALUE --> " + recieveSideScalingOnHostVPorts; break;
+                default: receiveSideScalingOnHostVPorts = "*** INVALID VALUE --> " + receiveSideScalingOnHostVPorts; break;
             }
-            if (recieveSideScalingOnHostVPorts != "-")
+            if (receiveSideScalingOnHostVPorts != "-")
             {
                 ValueNameList.Remove(@"*RssOnHostVPorts");
-                paramName = string.Format(fmtString40, "*RssOnHostVPorts", recieveSideScalingOnHostVPorts);
+                paramName = string.Format(fmtString40, "*RssOnHostVPorts", receiveSideScalingOnHostVPorts);
                 Console.WriteLine(paramName);
             }
 
             // *RSSProfile
-            string recieveSideScalingProfile = instanceKey.GetValue("*RSSProfile", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
-            switch (recieveSideScalingProfile)
+            string receiveSideScalingProfile = instanceKey.GetValue("*RSSProfile", "-", RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+            switch (receiveSideScalingProfile)
             {
-                case "1": recieveSideScalingProfile = "(1) - Closest Processor"; break;
-                case "2": recieveSideScalingProfile = "(2) - Closest Processor Static"; break;
-                case "3": recieveSideScalingProfile = "(3) - NUMA Scaling"; break;
-                case "4": recieveSideScalingProfile = "(4) - NUMA Scaling Static"; break;
-                case "5": recieveSideScalingProfile = "(5) - Conservative Scaling"; break;
+                case "1": receiveSideScalingProfile = "(1) - Closest Processor"; break;
+                case "2": receiveSideScalingProfile = "(2) - Closest Processor Static"; break;
+                case "3": receiveSideScalingProfile = "(3) - NUMA Scaling"; break;
+                case "4": receiveSideScalingProfile = "(4) - NUMA Scaling Static"; break;
+                case "5": receiveSideScalingProfile = "(5) - Conservative Scaling"; break;
                 case "-": break;
-                default: recieveSideScalingProfile = "*** INVALID VALUE --> " + recieveSideScalingProfile; break;
+                default: receiveSideScalingProfile = "*** INVALID VALUE --> " + receiveSideScalingProfile; break;
             }
-            if (recieveSideScalingProfile != "-")
+            if (receiveSideScalingProfile != "-")
             {
                 ValueNameList.Remove(@"*RSSProfile");
-                paramName = string.Format(fmtString40, "*RSSProfile", recieveSideScalingProfile);
+                paramName = string.Format(fmtString40, "*RSSProfile", receiveSideScalingProfile);
                 Console.WriteLine(paramName);
             }
 
