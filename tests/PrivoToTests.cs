@@ -90,6 +90,33 @@ namespace Tests
         }
 
         [Fact]
+        public void ReportsTheIntelLocallyAdministeredAddressOnce()
+        {
+            string survey = PrivoTo(host => Replace(Path.Combine(host, "registry", "LocalMachine", "system", "currentcontrolset", "control", "class", "{4d36e972-e325-11ce-bfc1-08002be10318}", "0000", "values.xml"),
+                "</values>", "<value name=\"NetworkAddress\" type=\"string\">021122334455</value>\n</values>"));
+            string intel = Section(survey, "Ethernet 1");
+            Assert.True(Has(intel, "Locally Administered Address", "02-11-22-33-44-55"));
+            Assert.DoesNotContain("NetworkAddress ", intel);
+        }
+
+        [Fact]
+        public void NamesTheDriverFromAnInfWhateverTheCaseAndSpacesOfItsCatalogFile()
+        {
+            string survey = PrivoTo(host =>
+            {
+                foreach (string inf in Directory.GetFiles(Path.Combine(host, "Windows", "Inf")))
+                {
+                    File.WriteAllText(inf, Regex.Replace(File.ReadAllText(inf), @"CatalogFile\s*=\s*(\S+)\.cat", "CatalogFile=$1.CAT"));
+                }
+            });
+            string[] drivers = { "i40ea68.sys", "bxnd60a.sys", "qend.sys", "be2nd63.sys", "mlx5.sys" };
+            for (int i = 0; i < drivers.Length; i++)
+            {
+                Assert.True(Has(Section(survey, "Ethernet " + (i + 1)), "DriverName", drivers[i]), drivers[i]);
+            }
+        }
+
+        [Fact]
         public void AppendsIpconfigAll()
         {
             string survey = SampleSurvey.Value;

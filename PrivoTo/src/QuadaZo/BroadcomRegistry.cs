@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Microsoft.Win32;
 
 namespace QuadaZo
@@ -856,6 +857,7 @@ namespace QuadaZo
                     List<string> ValueNameList2 = new List<string>(valueNames2);
 
                     ExtraParameters(VBDKey, ValueNameList2);
+                    VBDKey.Close();
                     Console.WriteLine();
                 }
             }
@@ -874,7 +876,7 @@ namespace QuadaZo
             }
             else
             {
-                char[] delimiters = new char[] { ' ', '\n', '\r' };
+                char[] delimiters = new char[] { ' ', '\n', '\r', '=' };
                 string text = string.Empty;
 
                 try
@@ -894,7 +896,7 @@ namespace QuadaZo
                 {
                     if (textArray[i++].ToLower().Contains(@".cat"))
                     {
-                        driverName = textArray[i - 1].Replace(@".cat", @".sys");
+                        driverName = Regex.Replace(textArray[i - 1], @"\.cat", @".sys", RegexOptions.IgnoreCase);
                     }
                 }
             }

@@ -782,7 +782,7 @@ namespace QuadaZo
             {
                 if (words[idx++].ToLower().Contains(".cat"))
                 {
-                    driverName = words[idx - 1].Replace(".cat", ".sys");
+                    driverName = Regex.Replace(words[idx - 1], @"\.cat", ".sys", RegexOptions.IgnoreCase);
                 }
             }
             stringToWrite = string.Format(fmtString40, "DriverName", driverName);

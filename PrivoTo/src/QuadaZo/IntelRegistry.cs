@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace QuadaZo
 {
@@ -283,7 +284,7 @@ namespace QuadaZo
             tempValue = instanceKey.GetValue("NetworkAddress", String.Empty, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
             if (tempValue != String.Empty)
             {
-                remainingValues.Remove("*NetworkAddress");
+                remainingValues.Remove("NetworkAddress");
                 string formattedAddress = tempValue.Insert(2, "-").Insert(5, "-").Insert(8, "-").Insert(11, "-").Insert(14, "-");
                 paramName = String.Format(fmtString40, "Locally Administered Address", formattedAddress);
                 Console.WriteLine(paramName);
@@ -1179,7 +1180,7 @@ namespace QuadaZo
             ndisDriver.GetLinkState(NetCfgInstanceId);
             ndisDriver.GetCurrentMAC(NetCfgInstanceId);
             ndisDriver.GetPermanentMAC(NetCfgInstanceId);
-            char[] delimChars = { ' ', '\n', '\r', '\\' };
+            char[] delimChars = { ' ', '\n', '\r', '\\', '=' };
             string infText = string.Empty;
             try
             {
@@ -1200,7 +1201,7 @@ namespace QuadaZo
                 {
                     if (words[index++].ToLower().Contains(".cat"))
                     {
-                        driverName = words[index - 1].Replace(".cat", ".sys");
+                        driverName = Regex.Replace(words[index - 1], @"\.cat", ".sys", RegexOptions.IgnoreCase);
                     }
                 }
                 if (driverName == string.Empty)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 
 namespace QuadaZo
@@ -1186,7 +1187,7 @@ namespace QuadaZo
                 if (list[i++].ToLower().Contains(".cat"))
                 {
                     driverName = list[i - 1];
-                    driverName = driverName.Replace(".cat", ".sys");
+                    driverName = Regex.Replace(driverName, @"\.cat", ".sys", RegexOptions.IgnoreCase);
                 }
 
                 if (driverName.Contains("="))

@@ -2,6 +2,7 @@ namespace QuadaZo {
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;
+    using System.Text.RegularExpressions;
 
     partial class Program {
         private static void Output_QLogic_Registry(RegistryKey instanceKey, string[] valueNames) {
@@ -630,7 +631,7 @@ namespace QuadaZo {
             myDriver.GetCurrentMAC(NetCfgInstanceId);
             myDriver.GetPermanentMAC(NetCfgInstanceId);
 
-            char[] delim = { ' ', '\n', '\r' };
+            char[] delim = { ' ', '\n', '\r', '=' };
             string infText = string.Empty;
             try {
                 string windir = System.Environment.GetEnvironmentVariable("windir");
@@ -647,7 +648,7 @@ namespace QuadaZo {
             string driverName = string.Empty;
             foreach (string element in splitString) {
                 if (splitString[indexer++].ToLower().Contains(".cat")) {
-                    driverName = splitString[indexer - 1].Replace(".cat", ".sys");
+                    driverName = Regex.Replace(splitString[indexer - 1], @"\.cat", ".sys", RegexOptions.IgnoreCase);
                 }
             }
 
